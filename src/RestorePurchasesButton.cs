@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Voodoo.Sauce.Internal.Consent;
+using VoodooSauce;
+
+public class RestorePurchasesButton : MonoBehaviour
+{
+    void Start()
+    {
+        GetComponent<Button>().onClick.AddListener(HandleClick);
+    }
+    /// <summary>
+    /// Each click asks the Voodoo Sauce SDK to restore earlier purchases.
+    /// </summary>
+    void HandleClick()
+    {
+        VoodooSauce.VoodooSauce.RestorePurchases();
+    }
+}
