@@ -185,7 +185,7 @@ public class GameMgr : MonoBehaviour {
 		// in use.
 		var balls = new List<Ball>();
 		mazes[_curMaze].CleanBalls();
-		foreach (var ball in ballsPool.used) {
+		foreach (Ball ball in ballsPool.used) {
 			balls.Add(ball);
 		}
 

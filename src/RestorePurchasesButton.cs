@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Voodoo.Sauce.Internal.Consent;
-using VoodooSauce;
 
 public class RestorePurchasesButton : MonoBehaviour
 {
@@ -14,6 +12,6 @@ public class RestorePurchasesButton : MonoBehaviour
     /// </summary>
     void HandleClick()
     {
-        VoodooSauce.VoodooSauce.RestorePurchases();
+        VoodooSauce.RestorePurchases();
     }
 }

@@ -93,13 +93,13 @@ public class TouchListener : MonoBehaviour
         {
             // Input arms only after all fingers lift in the start state, so a finger already held
             // then does not steer.
-            if(gameSystem.GetGameState() == GameState.start && uiMgr.CanHandleTouchAction() && Input.touchCount==0)
+            if(gameSystem.GetGameState() == GameSystem.GameState.home && uiMgr.CanHandleTouchAction() && Input.touchCount==0)
             {
                 _ready = true;
             }
             // The finish state or any blocker disarms input until the next lift in the start
             // state.
-            if (gameSystem.GetGameState() == GameState.finish || !uiMgr.CanHandleTouchAction()) _ready = false;
+            if (gameSystem.GetGameState() == GameSystem.GameState.finish || !uiMgr.CanHandleTouchAction()) _ready = false;
             if (Input.touchCount>0 && _ready)
             {
                 HandlePoint(Input.touches[0].position.x, Input.touches[0].position.y);

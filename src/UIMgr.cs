@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Voodoo.Sauce.Internal.Consent;
-using VoodooSauce;
 
 public class UIMgr : MonoBehaviour
 {
@@ -32,12 +30,12 @@ public class UIMgr : MonoBehaviour
     }
     public void ShowStartMenu()
     {
-        VoodooSauce.VoodooSauce.ShowGDPRBanner();
+        VoodooSauce.ShowGDPRBanner();
         startMenu.gameObject.SetActive(true);
         gameMenu.gameObject.SetActive(false);
         finishMenu.gameObject.SetActive(false);
         // Both cross-promo callbacks are empty, so the result has no effect here.
-        VoodooSauce.VoodooSauce.ShowCrossPromo((asset)=>OnCrossPromoSuccess(asset), () => OnCrossPromoFail());
+        VoodooSauce.ShowCrossPromo((asset)=>OnCrossPromoSuccess(asset), () => OnCrossPromoFail());
     }
     void OnCrossPromoSuccess(Voodoo.Sauce.Internal.CrossPromo.Models.AssetModel asset)
     {
@@ -51,7 +49,7 @@ public class UIMgr : MonoBehaviour
     {
         // Hides the cross promo shown with the start menu. TouchListener also raycasts the
         // cross-promo canvas.
-        VoodooSauce.VoodooSauce.HideCrossPromo();
+        VoodooSauce.HideCrossPromo();
         startMenu.gameObject.SetActive(false);
         gameMenu.gameObject.SetActive(true);
         finishMenu.gameObject.SetActive(false);
