@@ -13,9 +13,9 @@ public class ScoreIncrementDisplayMgr : MonoBehaviour
     }
     public void AddIncrement(int value)
     {
-        // This overwrites rather than sums, so only the latest value in each 0.025 s window
-        // appears.
-        _toAdd = value;
+        // Adds to what is still to show, so the increments of each 0.025 s window appear as their
+        // sum.
+        _toAdd += value;
     }
     private void Update()
     {
