@@ -30,6 +30,7 @@ public static class Program {
 	static bool Run(string[] words) {
 		Engine.finger = null;
 		int frames = 1;
+		Action inputEvents = null;
 		switch (words.FirstOrDefault()) {
 			case "touch" when words.Length == 3 && TryParse(words[1], out float x) && TryParse(words[2], out float y):
 				Engine.finger = new Vector2(x, y);
@@ -37,7 +38,7 @@ public static class Program {
 			case "lift" when words.Length == 1:
 				break;
 			case "click" when words.Length == 2 && Find<Button>(words[1]) != null:
-				Find<Button>(words[1]).onClick.Invoke();
+				inputEvents = Find<Button>(words[1]).onClick.Invoke;
 				break;
 			case "type" when words.Length >= 2 && Find<InputField>(words[1]) != null:
 				Find<InputField>(words[1]).text = string.Join(" ", words.Skip(2));
@@ -48,14 +49,14 @@ public static class Program {
 			default:
 				return false;
 		}
-		RunFrames(frames);
+		RunFrames(frames, inputEvents);
 		return true;
 	}
 
-	static void RunFrames(int count) {
+	static void RunFrames(int count, Action inputEvents = null) {
 		GameObject system = GameObject.FindGameObjectWithTag("GameSystem");
 		for (int i = 0; i < count; ++i) {
-			Engine.RunFrame();
+			Engine.RunFrame(i == 0 ? inputEvents : null);
 		}
 		// A scene loaded at the end of the last frame starts in the next one, as in Unity.
 		if (GameObject.FindGameObjectWithTag("GameSystem") != system) {

@@ -29,10 +29,11 @@ namespace UnityEngine {
 		}
 
 		/// <summary>
-		/// One frame of 1/60 s: gravity, Start for new behaviours, Update, then the coroutines; a
-		/// scene asked for is loaded at its end.
+		/// One frame of 1/60 s: gravity, Start for new behaviours, the input events (clicks, as
+		/// the event system sends them), Update, then the coroutines; a scene asked for is loaded
+		/// at its end.
 		/// </summary>
-		public static void RunFrame() {
+		public static void RunFrame(Action inputEvents = null) {
 			frame++;
 			Time.time += Time.deltaTime;
 			foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>()) {
@@ -44,6 +45,7 @@ namespace UnityEngine {
 					Call(behaviour, "Start");
 				}
 			}
+			inputEvents?.Invoke();
 			foreach (MonoBehaviour behaviour in Behaviours()) {
 				if (behaviour._started && IsRunning(behaviour)) {
 					Call(behaviour, "Update");
