@@ -39,7 +39,9 @@ public static class SampleScene {
 		var raycaster = canvas.AddComponent<GraphicRaycaster>();
 
 		var startMenu = UI("StartMenu", canvas);
-		UI("TouchIcon", startMenu, 0, 0, 150, 150).AddComponent<Image>();
+		var touchIcon = UI("TouchIcon", startMenu, 0, 0, 150, 150);
+		touchIcon.AddComponent<Image>();
+		touchIcon.AddComponent<TouchIcon>();
 		NewButton<SettingsOptionButton>("SettingsOptionButton", startMenu, -420, 860).uiMgr = uiMgr;
 		var settings1 = UI("Settings1", startMenu, -420, 700, 160, 140);
 		settings1.AddComponent<Image>();
