@@ -75,9 +75,7 @@ public class RuleTests {
 		ball.transform.position = new Vector3(30, 0, 0);
 		ball.GetComponent<Rigidbody>().velocity = Vector3.zero;
 
-		Play.Until(() => Play.Level.GetProgress() == 1);
-		Assert.Equal(10, Play.Level.GetScore());
-		Assert.False(Play.UI.perfectContainer.activeSelf);
+		PassesWithoutPerfect();
 	}
 
 	[Fact]
@@ -91,6 +89,10 @@ public class RuleTests {
 			return Time.time > release;
 		});
 
+		PassesWithoutPerfect();
+	}
+
+	static void PassesWithoutPerfect() {
 		Play.Until(() => Play.Level.GetProgress() == 1);
 		Assert.Equal(10, Play.Level.GetScore());
 		Assert.False(Play.UI.perfectContainer.activeSelf);

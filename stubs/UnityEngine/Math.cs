@@ -41,8 +41,6 @@ namespace UnityEngine {
 			float distance = step.magnitude;
 			return distance <= maxDistanceDelta ? target : current + step * (maxDistanceDelta / distance);
 		}
-
-		public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##})";
 	}
 
 	/// <summary>
