@@ -37,11 +37,11 @@ public static class Program {
 				break;
 			case "lift" when words.Length == 1:
 				break;
-			case "click" when words.Length == 2 && Find<Button>(words[1]) != null:
-				inputEvents = Find<Button>(words[1]).onClick.Invoke;
+			case "click" when words.Length == 2 && Find<Button>(words[1]) is Button button:
+				inputEvents = button.onClick.Invoke;
 				break;
-			case "type" when words.Length >= 2 && Find<InputField>(words[1]) != null:
-				Find<InputField>(words[1]).text = string.Join(" ", words.Skip(2));
+			case "type" when words.Length >= 2 && Find<InputField>(words[1]) is InputField field:
+				field.text = string.Join(" ", words.Skip(2));
 				break;
 			case "wait" when words.Length == 2 && TryParse(words[1], out float seconds) && seconds >= 0:
 				frames = Mathf.RoundToInt(seconds * 60);

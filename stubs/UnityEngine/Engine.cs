@@ -70,7 +70,7 @@ namespace UnityEngine {
 			_building = true;
 			_scenes[name]();
 			_building = false;
-			objects.ToList().ForEach(Wake);
+			objects.Where(o => o.transform.parent == null).ToList().ForEach(Wake);
 		}
 
 		/// <summary>
