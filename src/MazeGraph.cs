@@ -36,7 +36,7 @@ public class MazeGraph {
             || VoodooSauce.GetPlayerCohort() == "Square level 5, easier" 
             || VoodooSauce.GetPlayerCohort() == "Square level 7, easier" 
             || VoodooSauce.GetPlayerCohort() == "Square level 11, easier") {
-            minDist -= 5;
+            minDist = Mathf.Max(minDist - 5, 1);
         }
         if (VoodooSauce.GetPlayerCohort() == "Square level 3, harder"
             || VoodooSauce.GetPlayerCohort() == "Square level 5, harder"
@@ -119,6 +119,7 @@ public class MazeGraph {
         // left, and the log below reports it.
         for (; minDist > 0; minDist--) {
             bool decentPath = false;
+            int failedTries = 0;
             // With dead ends on, the search starts at a random cell and must still pass through
             // vertex 0 on its way out. The path kept is only the part from vertex 0 to the
             // outside, because every other branch was dropped when the search backtracked.
@@ -144,6 +145,11 @@ public class MazeGraph {
                         decentPath = true;
                         break;
                     }
+                }
+                // Every numberOfVertices failed tries lower minDist by one, so a target that no
+                // path reaches does not hold the search for ever.
+                if (!decentPath && ++failedTries % numberOfVertices == 0 && minDist > 1) {
+                    minDist--;
                 }
             }
 
@@ -257,7 +263,7 @@ public class MazeGraph {
         if (size < 7) {
             size = 7;
         }
-        if(size % 2 != centreSize % 2) {
+        if(size % 2 != centreSize % 2 || centreSize == 0) {
             centreSize++;
         }
         if (centreSize >= size) {
@@ -268,7 +274,7 @@ public class MazeGraph {
             || VoodooSauce.GetPlayerCohort() == "Square level 5, easier" 
             || VoodooSauce.GetPlayerCohort() == "Square level 7, easier" 
             || VoodooSauce.GetPlayerCohort() == "Square level 11, easier") {
-            minDist -= 5;
+            minDist = Mathf.Max(minDist - 5, 1);
         }
         if (VoodooSauce.GetPlayerCohort() == "Square level 3, harder"
             || VoodooSauce.GetPlayerCohort() == "Square level 5, harder"
@@ -292,6 +298,10 @@ public class MazeGraph {
             }
         }
         count ++;
+        // Caps minDist at the cell count minus 4, as GenerateBasic does.
+        if (minDist > count - 6) {
+            minDist = count - 6;
+        }
         int[,] mat = new int[count, count];
         for (int i = 0; i < size; i++) {
             for (int j = 0; j < size; j++) {
@@ -300,7 +310,7 @@ public class MazeGraph {
                     mat[count - 1, cells[i, j]] = 1;
                 } else {
                     if((cells[i, j] != 0 && cells[i - 1, j] != 0) ||
-                        (cells[i, j] == 0 && cells[i - 1, j] != 0 && j !=size/2)) {
+                        (cells[i, j] == 0 && cells[i - 1, j] != 0 && (j !=size/2 || centreSize == 1))) {
                         mat[cells[i, j], cells[i - 1, j]] = 1;
                         mat[cells[i - 1, j], cells[i, j]] = 1;
                     }
@@ -336,6 +346,7 @@ public class MazeGraph {
         
         while (minDist > 0) {
             bool decentPath = false;
+            int failedTries = 0;
             while (!decentPath) {
                 for (int i = 0; i < used.Length; i++) {
                     used[i] = false;
@@ -362,6 +373,11 @@ public class MazeGraph {
                         decentPath = true;
                         break;
                     }
+                }
+                // Every count failed tries lower minDist by one, so a target that no path
+                // reaches does not hold the search for ever.
+                if (!decentPath && ++failedTries % count == 0 && minDist > 1) {
+                    minDist--;
                 }
             }
 
@@ -496,7 +512,7 @@ public class MazeGraph {
             || VoodooSauce.GetPlayerCohort() == "Square level 5, easier"
             || VoodooSauce.GetPlayerCohort() == "Square level 7, easier"
             || VoodooSauce.GetPlayerCohort() == "Square level 11, easier") {
-            minDist -= 5;
+            minDist = Mathf.Max(minDist - 5, 1);
         }
         if (VoodooSauce.GetPlayerCohort() == "Square level 3, harder"
             || VoodooSauce.GetPlayerCohort() == "Square level 5, harder"
@@ -529,6 +545,10 @@ public class MazeGraph {
             }
         }
         count++;
+        // Caps minDist at the cell count minus 4, as GenerateBasic does.
+        if (minDist > count - 6) {
+            minDist = count - 6;
+        }
         int[,] mat = new int[count, count];
         for (int i = 0; i < size; i++) {
             for (int j = 0; j < 2 * i + 1; j++) {
@@ -578,8 +598,9 @@ public class MazeGraph {
         bool[] used = new bool[count];
         List<int> path = new List<int>();
         
-        while (minDist > 0) {
+        for (; minDist > 0; minDist--) {
             bool decentPath = false;
+            int failedTries = 0;
             while (!decentPath) {
                 for (int i = 0; i < used.Length; i++) {
                     used[i] = false;
@@ -597,6 +618,11 @@ public class MazeGraph {
                         decentPath = true;
                         break;
                     }
+                }
+                // Every count failed tries lower minDist by one, so a target that no path
+                // reaches does not hold the search for ever.
+                if (!decentPath && ++failedTries % count == 0 && minDist > 1) {
+                    minDist--;
                 }
             }
             
@@ -732,7 +758,7 @@ public class MazeGraph {
             || VoodooSauce.GetPlayerCohort() == "Square level 5, easier"
             || VoodooSauce.GetPlayerCohort() == "Square level 7, easier"
             || VoodooSauce.GetPlayerCohort() == "Square level 11, easier") {
-            minDist -= 5;
+            minDist = Mathf.Max(minDist - 5, 1);
         }
         if (VoodooSauce.GetPlayerCohort() == "Square level 3, harder"
             || VoodooSauce.GetPlayerCohort() == "Square level 5, harder"
@@ -759,6 +785,10 @@ public class MazeGraph {
             }
         }
         count++;
+        // Caps minDist at the cell count minus 4, as GenerateBasic does.
+        if (minDist > count - 6) {
+            minDist = count - 6;
+        }
         int[,] mat = new int[count, count];
 
         for (int i = 0; i < size; i++) {
@@ -829,8 +859,9 @@ public class MazeGraph {
         bool[] used = new bool[count];
         List<int> path = new List<int>();
 
-        while (minDist > 0) {
+        for (; minDist > 0; minDist--) {
             bool decentPath = false;
+            int failedTries = 0;
             while (!decentPath) {
                 for (int i = 0; i < used.Length; i++) {
                     used[i] = false;
@@ -848,6 +879,11 @@ public class MazeGraph {
                         decentPath = true;
                         break;
                     }
+                }
+                // Every count failed tries lower minDist by one, so a target that no path
+                // reaches does not hold the search for ever.
+                if (!decentPath && ++failedTries % count == 0 && minDist > 1) {
+                    minDist--;
                 }
             }
 

@@ -153,8 +153,14 @@ public class JobTests {
 	[InlineData(3)]
 	[InlineData(4)]
 	[InlineData(6)]
-	public void EveryShapeOfMazeKeepsAWayOut(int level) {
-		Play.Load(level);
+	[InlineData(1, "Square level 3, easier")]
+	public void EveryShapeOfMazeKeepsAWayOut(int level, string cohort = null) {
+		Environment.SetEnvironmentVariable("VOODOO_COHORT", cohort);
+		try {
+			Play.Load(level);
+		} finally {
+			Environment.SetEnvironmentVariable("VOODOO_COHORT", null);
+		}
 		Assert.All(Play.Game.mazes, maze => {
 			Assert.NotEmpty(Play.Walls(maze));
 			Assert.True(Flood.ReachesOutside(Play.Walls(maze)));

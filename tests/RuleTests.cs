@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -135,6 +136,27 @@ public class RuleTests {
 		Environment.SetEnvironmentVariable("VOODOO_COHORT", null);
 		Assert.True(walls["Square level 3, easier"] > walls[""]);
 		Assert.True(walls[""] > walls["Square level 7, harder"]);
+	}
+
+	[Theory]
+	[InlineData(0, 9, 18, 1000)]
+	[InlineData(1, 7, 1, 6)]
+	[InlineData(1, 8, 0, 6)]
+	[InlineData(1, 7, 3, 60)]
+	[InlineData(2, 7, 0, 80)]
+	[InlineData(3, 7, 0, 80)]
+	public void TheSearchForARouteEndsWhereTheCentreOrTheTargetCannotBeMet(int shape, int size, int other, int minDist) {
+		// The round maze takes layers and angles, the square a size and its centre's size.
+		var search = Task.Run(() => {
+			var graph = new MazeGraph();
+			switch (shape) {
+				case 0: return graph.GenerateBasic(size, other, false, minDist, true);
+				case 1: return graph.GenerateSquare(size, other, false, minDist, false);
+				case 2: return graph.GenerateTriangle(size, false, minDist, false);
+				default: return graph.GenerateHexa(size, false, minDist, false);
+			}
+		});
+		Assert.True(search.Wait(TimeSpan.FromSeconds(10)));
 	}
 
 	static int Walls(int shape, bool clean, int seed) {

@@ -91,6 +91,7 @@ namespace UnityEngine {
 		public static float Cos(float f) => (float)Math.Cos(f);
 		public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
 		public static float Max(float a, float b) => Math.Max(a, b);
+		public static int Max(int a, int b) => Math.Max(a, b);
 		public static int Min(int a, int b) => Math.Min(a, b);
 		public static int RoundToInt(float f) => (int)Math.Round(f);
 		public static int CeilToInt(float f) => (int)Math.Ceiling(f);
