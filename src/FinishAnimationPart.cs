@@ -19,7 +19,7 @@ public class FinishAnimationPart : IPoolable {
 		_dir = dir;
 		// Each part lives 2 seconds, after which the pool may reclaim it.
 		_tl = 2f;
-		_power = (float)Random.Range(1500, 4000);
+		_power = Random.Range(1500, 4000);
 		_angle = Random.Range(20, 70) * Mathf.Deg2Rad;
 	}
 

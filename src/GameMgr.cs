@@ -147,7 +147,7 @@ public class GameMgr : MonoBehaviour {
 
 	IEnumerator ShowFinishMenu() {
 		// Reports the best score, not this run's score; the result callback is ignored.
-		Social.ReportScore((long)levelMgr.GetBestScore(), "lb_top_score", (bool res) => {});
+		Social.ReportScore(levelMgr.GetBestScore(), "lb_top_score", (bool res) => {});
 		VoodooSauce.OnGameFinished(levelMgr.GetScore());
 		// The level is raised before the check below, so % 5 == 1 means a new five-level group has
 		// just been reached.
