@@ -1074,11 +1074,9 @@ public class MazeGraph {
             return;
         }
         used[v] = true;
-        int cnt = 0; 
         List<int> neigh = new List<int>();
         for (int i = 0; i < mat.GetLength(0); i++) {
             if (mat[v, i] == 1 && !used[i]) {
-                cnt++;
                 neigh.Add(i);
             }
         }
